@@ -40,7 +40,7 @@ namespace Encore.UnitTests.TestData
             {
                 if (isExternalFile)
                 {
-                    FileStream s = new FileStream(fileName, FileMode.Open);
+                    FileStream s = new FileStream(fileName, FileMode.Open, FileAccess.Read);
                     textReader = new BinaryReader(s);
                 }
                 else
@@ -180,9 +180,12 @@ namespace Encore.UnitTests.TestData
             string strFileName = "Encore.UnitTests.TestData.TestData." + fileName;
             using (Stream testStream = this.GetType().Assembly.GetManifestResourceStream(strFileName))
             {
-                // The Bitmap is built from the stream, which is then closed, so the returned image
-                // does not depend on the stream staying open.
-                Bitmap img = new System.Drawing.Bitmap(testStream);
+                // A Bitmap may read its stream again after it is built, so it is built from an
+                // in-memory copy that stays open, and the resource stream can then be closed.
+                MemoryStream imageCopy = new MemoryStream();
+                testStream.CopyTo(imageCopy);
+                imageCopy.Position = 0;
+                Bitmap img = new System.Drawing.Bitmap(imageCopy);
                 testStream.Close();
                 return img;
             }
