@@ -34,31 +34,31 @@ namespace Encore.UnitTests.TestData
 
         public byte[] GetBinaryTestData(string fileName, bool isExternalFile)
         {
-            BinaryReader textReader = null;
+            BinaryReader binaryReader = null;
 
             try
             {
                 if (isExternalFile)
                 {
                     FileStream s = new FileStream(fileName, FileMode.Open, FileAccess.Read);
-                    textReader = new BinaryReader(s);
+                    binaryReader = new BinaryReader(s);
                 }
                 else
                 {
                     // Embedded resources are named by default namespace plus folder path plus file
                     // name, so the file must sit under the TestData folder with Build Action set
                     // to Embedded Resource.
-                    string strFileResoruce = "Encore.UnitTests.TestData.TestData." + fileName;
-                    textReader = new BinaryReader(this.GetType().Assembly.GetManifestResourceStream(strFileResoruce));
+                    string strFileResource = "Encore.UnitTests.TestData.TestData." + fileName;
+                    binaryReader = new BinaryReader(this.GetType().Assembly.GetManifestResourceStream(strFileResource));
                 }
                 // ReadBytes takes an int count, so this reads the whole stream only for files
                 // under 2 GB.
-                return textReader.ReadBytes((int)textReader.BaseStream.Length);
+                return binaryReader.ReadBytes((int)binaryReader.BaseStream.Length);
             }
             finally
             {
                 // Closing the reader also closes the underlying file or resource stream.
-                if (textReader != null) textReader.Close();
+                if (binaryReader != null) binaryReader.Close();
             }
         }
 
@@ -69,8 +69,8 @@ namespace Encore.UnitTests.TestData
         /// <returns></returns>
         public byte[] GetBinaryTestDataFromSCHex(string fileName)
         {
-            string strFileResoruce = "Encore.UnitTests.TestData.TestData." + fileName;
-            using (StreamReader Hexfile = new StreamReader(this.GetType().Assembly.GetManifestResourceStream(strFileResoruce)))
+            string strFileResource = "Encore.UnitTests.TestData.TestData." + fileName;
+            using (StreamReader Hexfile = new StreamReader(this.GetType().Assembly.GetManifestResourceStream(strFileResource)))
             {
                 int iBufferIndex = 0;
                 byte byteToConvert;
